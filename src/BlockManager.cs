@@ -28,8 +28,11 @@ public class BlockManager : MonoBehaviour
     
     void Update()
     {
-        
-       
+        if (canUse)
+        {
+            jobHandle = BlockTaskJob();
+            jobHandle.Complete();
+        }
     }
 
     

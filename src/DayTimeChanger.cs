@@ -23,15 +23,15 @@ public class DayTimeChanger : MonoBehaviour
     {
         if (Clock.isNormal == true)
         {
-            // skyTime runs 0..1 over a day; 0.00066666666 is 1/1500 per minute, so 12:30 gives 0.5
-            // + 0.02 = 0.52.
-            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00066666666f * (float)Clock.Minutes;
+            // skyTime runs 0..1 over a day; 0.00069444444 is 1/1440 per minute, so 12:30 gives 0.5
+            // + 0.0208 = 0.5208.
+            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * (float)Clock.Minutes;
         }
         else
         {
-            // Adds seconds at 1/90000 each, so sky movement is continuous between minutes instead
+            // Adds seconds at 1/86400 each, so sky movement is continuous between minutes instead
             // of stepping.
-            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00066666666f * (float)Clock.Minutes + 0.000011111111f * (float)Clock.Seconds;
+            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * (float)Clock.Minutes + 0.000011574074f * (float)Clock.Seconds;
         }
     }
 }

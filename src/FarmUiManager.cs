@@ -24,7 +24,8 @@ public class FarmUiManager : MonoBehaviour
     #endregion
     void Start()
     {
-        // SetMenuToStartPos must run first, since it assigns buttonImage used here.
+        // SetMenuToStartPos runs first, since it assigns buttonImage used here.
+        SetMenuToStartPos();
         openMenuFarmBttn.onClick.AddListener(() =>
         {
             open = !open;

@@ -97,6 +97,8 @@ public class ItemsSaveManager : MonoBehaviour
 
     public void StartMap()
     {
+        trees.Clear();
+        blocks.Clear();
         SetMapItemsToLists();
 
     }
@@ -109,7 +111,6 @@ public class ItemsSaveManager : MonoBehaviour
             // A transform with both a Tree and a Block counts only as a tree.
             if (child.GetComponent<Werewolf.Farm.Components.Tree>() != null)
             {
-                // Lists are appended, not cleared, so calling StartMap twice duplicates entries.
                 trees.Add(child);
 
             }
@@ -283,6 +284,10 @@ public class ItemsSaveManager : MonoBehaviour
         if (PlayerPrefs.HasKey("cowVal"))
         {
             cows = DataManager.LoadData<List<CowsToSave>>("cowVal");
+        }
+        if (PlayerPrefs.HasKey("MONEY"))
+        {
+            Money.Value = PlayerPrefs.GetInt("MONEY");
         }
         DeseriaizeDeletedTrees();
     }

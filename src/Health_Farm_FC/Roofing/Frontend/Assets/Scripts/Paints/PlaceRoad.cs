@@ -47,15 +47,14 @@ namespace Werewolf.Farm.UI
             }
 
 
-            // The saved rotation takes the x, y, z parts of the quaternion, not Euler angles, so
-            // the w part is not stored.
+            // The saved rotation is in Euler angles, as the load reads it.
             ItemsSaveManager.instance.blockSwapList.Add(new BlocksSwap
             {
                 swappedBlockName = temp,
                 newBlockPrefabName = roadPrefab.name,
                 newBlockName = newRoad.name,
                 position = newRoad.transform.position,
-                rotation = new Vector3(newRoad.transform.rotation.x, newRoad.transform.rotation.y, newRoad.transform.rotation.z), //rotation
+                rotation = newRoad.transform.eulerAngles, //rotation
                 newBlockGrowth = 0,
                 hasSprinkler = false
             });

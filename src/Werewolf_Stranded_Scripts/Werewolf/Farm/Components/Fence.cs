@@ -1,0 +1,9 @@
+namespace Werewolf.Farm.Components
+{
+    /// <summary>
+    /// Marks a fence block.
+    /// </summary>
+    public class Fence : Entity
+    {
+    }
+}

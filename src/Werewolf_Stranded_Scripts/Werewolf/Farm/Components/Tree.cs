@@ -1,0 +1,6 @@
+namespace Werewolf.Farm.Components
+{
+    public class Tree : Interactable
+    {
+    }
+}

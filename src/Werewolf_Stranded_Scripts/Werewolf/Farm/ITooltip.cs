@@ -1,0 +1,7 @@
+namespace Werewolf.Farm
+{
+    public interface ITooltip
+    {
+        string Tooltip();
+    }
+}
