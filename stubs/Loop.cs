@@ -87,17 +87,17 @@ namespace Stubs
 
         public static void Click(GameObject target)
         {
-            target.GetComponentsInChildren<IPointerClickHandler>().Where(h => ((Component)h).gameObject == target).ToList().ForEach(h => h.OnPointerClick(new PointerEventData()));
+            target.components.OfType<IPointerClickHandler>().ToList().ForEach(h => h.OnPointerClick(new PointerEventData()));
         }
 
         public static void Enter(GameObject target)
         {
-            target.GetComponentsInChildren<IPointerEnterHandler>().Where(h => ((Component)h).gameObject == target).ToList().ForEach(h => h.OnPointerEnter(new PointerEventData()));
+            target.components.OfType<IPointerEnterHandler>().ToList().ForEach(h => h.OnPointerEnter(new PointerEventData()));
         }
 
         public static void Exit(GameObject target)
         {
-            target.GetComponentsInChildren<IPointerExitHandler>().Where(h => ((Component)h).gameObject == target).ToList().ForEach(h => h.OnPointerExit(new PointerEventData()));
+            target.components.OfType<IPointerExitHandler>().ToList().ForEach(h => h.OnPointerExit(new PointerEventData()));
         }
 
         internal static IEnumerable<GameObject> Scene()
