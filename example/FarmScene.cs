@@ -131,12 +131,12 @@ namespace Example
         }
 
         /// <summary>
-        /// Runs frames until the map is generated or loaded.
+        /// Runs frames until the map is generated or loaded, two at least.
         /// </summary>
         public string Start()
         {
             bool saved = PlayerPrefs.HasKey("MapSavedParts");
-            for (int frame = 0; frame < 200 && !BlockManager.instance.canUse; frame++)
+            for (int frame = 0; frame < 200 && (frame < 2 || !BlockManager.instance.canUse); frame++)
             {
                 Loop.Frame();
             }
