@@ -230,15 +230,14 @@ public class ItemsSaveManager : MonoBehaviour
 
     private void SaveSerializedData()
     {
-        // Empty lists are not written, so an older non-empty save for that key stays in
-        // PlayerPrefs.
+        // An empty swap list is not written; the cow list is, so sold cows stay sold.
         if (blockSwapList != null && blockSwapList.Count > 0)
         {
             DataManager.SaveData("blocksVal", blockSwapList);
 
 
         }
-        if (cows != null && cows.Count > 0)
+        if (cows != null)
         {
             DataManager.SaveData("cowVal", cows);
 
@@ -369,7 +368,8 @@ public class ItemsSaveManager : MonoBehaviour
     {
         HousePosClass housePosCl = new HousePosClass();
         housePosCl.housePos = pos;
-        // Each call appends, but loading only ever uses the first stored position.
+        // Only the latest position is kept, as loading uses the first stored one.
+        housePosList.Clear();
         housePosList.Add(housePosCl);
 
         DataManager.SaveData("HousePos", housePosList);

@@ -185,6 +185,7 @@ namespace Tests
             Paint("Plow", a);
             Paint("PlaceCrop", a);
             Paint("PlaceLivestock", b);
+            farm.Command("save");
             Assert.DoesNotContain("+", Paint("Sell", a));
             Blocks("Wheat").Single().growth = 1f;
             Object.FindObjectOfType<Livestock>().growth = 1f;
@@ -193,6 +194,9 @@ namespace Tests
             Assert.Empty(farm.Items.cows);
             Assert.Null(Object.FindObjectOfType<Livestock>());
             Assert.Equal(1000 - 10 - 20 - 100 + 60 + 300, Money.Value);
+            farm.Command("save");
+            farm = Open(false);
+            Assert.Null(Object.FindObjectOfType<Livestock>());
         }
 
         [Fact]
@@ -229,6 +233,7 @@ namespace Tests
             Paint("Plow", others[2]);
             Paint("BuildRoad", others[2]);
             Paint("Chop", Cell(Blocks("Tree")[0]));
+            farm.Command("house 30 30");
             farm.Command("house 20 20");
             farm.Command("wait 2");
             string map = farm.Command("show").Split('\n')[1..^2].Aggregate((x, y) => x + y);
