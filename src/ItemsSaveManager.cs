@@ -139,7 +139,7 @@ public class ItemsSaveManager : MonoBehaviour
         }
     }
 
-    private void DeseriaizeDeletedTrees()
+    private void DeserializeDeletedTrees()
     {
         if (PlayerPrefs.HasKey("TreesToDelete"))
         {
@@ -195,7 +195,7 @@ public class ItemsSaveManager : MonoBehaviour
                     Debug.Log("done");
                     if (child.GetComponent<Block>() != null)
                     {
-                        blockSwapList[i].newBlockGrowth = child.GetComponent<Block>().growthSee;
+                        blockSwapList[i].newBlockGrowth = child.GetComponent<Block>().Growth;
                         blockSwapList[i].hasSprinkler = child.GetComponent<Block>().hasSprinkler;
                         Debug.Log(child.GetComponent<Block>().hasSprinkler.ToString() + child.name);
                     }
@@ -288,7 +288,7 @@ public class ItemsSaveManager : MonoBehaviour
         {
             Money.Value = PlayerPrefs.GetInt("MONEY");
         }
-        DeseriaizeDeletedTrees();
+        DeserializeDeletedTrees();
     }
     private void LoadCowsList()
     {

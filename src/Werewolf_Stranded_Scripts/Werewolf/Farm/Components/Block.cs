@@ -23,7 +23,7 @@ namespace Werewolf.Farm.Components
         public bool hasSprinkler;
         private bool watered;
 
-        public float growthSee
+        public float Growth
         {
             get { return growth; }
         }

@@ -33,24 +33,24 @@ namespace Werewolf.Farm.UI
             newRoad.transform.eulerAngles = Rotation; //set local angle to default form here!
             newRoad.name = roadPrefab.name;
 
-            string temp;
+            string swappedBlockName;
             // If this position was already swapped, keep the name of the block that was there
             // first and drop the old entry, so each position holds at most one swap record.
             if (ItemsSaveManager.instance.blockSwapList.Exists(x => x.position == newRoad.transform.position))
             {
-                temp = ItemsSaveManager.instance.blockSwapList[ItemsSaveManager.instance.blockSwapList.FindIndex(x => x.position == newRoad.transform.position)].swappedBlockName;
+                swappedBlockName = ItemsSaveManager.instance.blockSwapList[ItemsSaveManager.instance.blockSwapList.FindIndex(x => x.position == newRoad.transform.position)].swappedBlockName;
                 ItemsSaveManager.instance.blockSwapList.RemoveAt(ItemsSaveManager.instance.blockSwapList.FindIndex(x => x.position == newRoad.transform.position));
             }
             else
             {
-                temp = block.name;
+                swappedBlockName = block.name;
             }
 
 
             // The saved rotation is in Euler angles, as the load reads it.
             ItemsSaveManager.instance.blockSwapList.Add(new BlocksSwap
             {
-                swappedBlockName = temp,
+                swappedBlockName = swappedBlockName,
                 newBlockPrefabName = roadPrefab.name,
                 newBlockName = newRoad.name,
                 position = newRoad.transform.position,

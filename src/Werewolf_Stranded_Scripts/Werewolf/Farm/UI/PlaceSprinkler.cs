@@ -20,7 +20,7 @@ namespace Werewolf.Farm.UI
         }
 
         public Sprinkler Object;
-        public Sprinkler temp;
+        public Sprinkler preview;
 
         void Start()
         {
@@ -50,13 +50,13 @@ namespace Werewolf.Farm.UI
         public override void OnSelect()
         {
             var brush = FindObjectOfType<Brush>();
-            temp = Instantiate(Object, Vector3.zero, Quaternion.identity);
-            temp.transform.position = brush.transform.position + new Vector3(0f, 0.55f, 0f);
-            temp.transform.SetParent(brush.transform);
-            brush.childrens.Add(temp.gameObject);
-            temp.UpdateSprinklerRadius();
-            temp.StopSprinkler();
-            temp.enabled = false;
+            preview = Instantiate(Object, Vector3.zero, Quaternion.identity);
+            preview.transform.position = brush.transform.position + new Vector3(0f, 0.55f, 0f);
+            preview.transform.SetParent(brush.transform);
+            brush.childrens.Add(preview.gameObject);
+            preview.UpdateSprinklerRadius();
+            preview.StopSprinkler();
+            preview.enabled = false;
             FindObjectsOfType<Sprinkler>().ToList().ForEach(x => x.ShowRadius(true));
         }
         public override void OnDeselect()
@@ -64,7 +64,7 @@ namespace Werewolf.Farm.UI
             FindObjectsOfType<Sprinkler>().ToList().ForEach(x => x.ShowRadius(false));
             // OnDeselect destroys the preview made in OnSelect, so it expects OnSelect to have run
             // first.
-            Destroy(temp.gameObject);
+            Destroy(preview.gameObject);
         }
     }
 }
