@@ -55,8 +55,7 @@ public class BlockManager : MonoBehaviour
     {
         BlockJob job = new BlockJob();
      
-        JobHandle jobHandle = job.Schedule();
-        return jobHandle;
+        return job.Schedule();
        
     }
 }

@@ -25,13 +25,13 @@ public class DayTimeChanger : MonoBehaviour
         {
             // skyTime runs 0..1 over a day; 0.00069444444 is 1/1440 per minute, so 12:30 gives 0.5
             // + 0.0208 = 0.5208.
-            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * (float)Clock.Minutes;
+            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * Clock.Minutes;
         }
         else
         {
             // Adds seconds at 1/86400 each, so sky movement is continuous between minutes instead
             // of stepping.
-            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * (float)Clock.Minutes + 0.000011574074f * (float)Clock.Seconds;
+            timeOfDayController.skyTime = (float)Clock.Hours / 24 + 0.00069444444f * Clock.Minutes + 0.000011574074f * Clock.Seconds;
         }
     }
 }

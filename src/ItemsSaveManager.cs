@@ -343,7 +343,7 @@ public class ItemsSaveManager : MonoBehaviour
                                     // receives null otherwise.
                                     GameObject spri = Instantiate(sprinkler);
                                     spri.GetComponent<Sprinkler>().UpdateSprinklerRadius();
-                                    spri.GetComponent<Sprinkler>().PlaceOn(newBlockInRow.gameObject.GetComponent<Block>());
+                                    spri.GetComponent<Sprinkler>().PlaceOn(newBlockInRow.GetComponent<Block>());
                                 }
                                 
                                 // The original block is removed only after a matching prefab was

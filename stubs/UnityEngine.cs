@@ -77,11 +77,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; private set; } = true;
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public GameObject(string name)
         {
             this.name = name;

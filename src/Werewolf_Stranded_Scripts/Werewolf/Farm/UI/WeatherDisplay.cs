@@ -25,7 +25,7 @@ namespace Werewolf.Farm.UI
         {
             // Daytime is read from whether the sky controller's day audio object is active, so the
             // icon follows that object.
-            if (Funly.SkyStudio.TimeOfDayController.instance.dayAudio.activeSelf)
+            if (TimeOfDayController.instance.dayAudio.activeSelf)
             {
                 // The sprite is assigned only when the shown icon differs, not every frame.
                 if (image.sprite != DayRain && Weather.IsRaining)
